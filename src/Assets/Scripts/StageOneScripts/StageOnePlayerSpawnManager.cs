@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Random = UnityEngine.Random;
+
+public class StageOnePlayerSpawnManager : MonoBehaviour
+{
+    public GameObject[] humanList;
+    public GameObject[] botList;
+    public GameObject[] playerList;
+    public Transform[] spawnPoints;
+    public Colliders colliderCount;
+
+    public float SpawnTime = 5f;
+
+    void Awake()
+    {
+        Invoke("Spawn", 0);
+    }
+
+    void Spawn()
+    {
+        var x = Random.Range(0, spawnPoints.Length);
+
+        Instantiate(humanList[0], spawnPoints[x].position, spawnPoints[x].rotation);
+    }
+
+
+    public void Respawn(GameObject entity, int currentHealth, int maxHealth)
+    {
+        var x = Random.Range(0, spawnPoints.Length);
+        entity.GetComponent<NavMeshAgent>().enabled = true;
+        entity.GetComponent<CapsuleCollider>().enabled = true;
+
+        if (entity.CompareTag("Player"))
+        {
+            entity.transform.Find("ShootingPoint").GetComponent<PlayerShooting>().enabled = true;
+        }
+
+        if (entity.CompareTag("Bot"))
+        {
+            entity.GetComponent<BotPathfinding>().enabled = true;
+        }
+
+        entity.transform.position = spawnPoints[x].transform.position;
+        entity.transform.rotation = spawnPoints[x].transform.rotation;
+    }
+}
