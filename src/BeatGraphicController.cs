@@ -108,5 +108,9 @@ public class BeatGraphicController : MonoBehaviour
 
             musicThreeTrue = false;
         }
+        else if (!IsInvoking("beatSpawnThree"))
+        {
+            InvokeRepeating("beatSpawnThree", 0f, audioThreeBPM);
+        }
     }
 }

@@ -161,12 +161,12 @@ public class BotPathfinding : MonoBehaviour {
             {
                 findHealthState();
             }
-            if (shoot.botCurrentTotalAmmo < 30)
+            else if (shoot.botCurrentTotalAmmo < 30)
             {
                 findAmmoState();
             }
 
-            if (rand > 0.5f)
+            else if (rand > 0.5f)
             {
                 findMusicState();
             }

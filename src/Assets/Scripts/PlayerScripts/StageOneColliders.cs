@@ -3,7 +3,7 @@ using UnityEngine;
 public class StageOneColliders : MonoBehaviour
 {
     public PlayerShooting shooting;
-    public PlayerController player;
+    public StageOnePlayerController player;
 
     public PickupRespawn re;
 
@@ -12,7 +12,7 @@ public class StageOneColliders : MonoBehaviour
     {
         re = GameObject.Find("StageOneSpawningSystem").GetComponent<PickupRespawn>();
         shooting = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerShooting>();
-        player = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerController>();
+        player = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<StageOnePlayerController>();
     }
 
     void RespawnPickup()

@@ -154,7 +154,7 @@ public class StageTwoBotPathfinding : MonoBehaviour
                 findHealthState();
             }
 
-            if(shoot.botCurrentTotalAmmo < 30)
+            else if(shoot.botCurrentTotalAmmo < 30)
             {
                 findAmmoState();
             }

@@ -21,7 +21,7 @@ public class StageTwoPlayerController : MonoBehaviour
     public float speed = 10f;
     public float horizontalSpeed = 3.0f;
     public float sinkSpeed = 0.01f;
-    public PlayerShooting shooting;
+    public StageTwoPlayerShooting shooting;
     public StageTwoPlayerSpawnManager respawn;
     public Text healthText;
     public Text armourText;
@@ -40,7 +40,7 @@ public class StageTwoPlayerController : MonoBehaviour
 
         playerCurrentHealth = playerMaxHealth;
 
-        shooting = gameObject.transform.Find("ShootingPoint").GetComponent<PlayerShooting>();
+        shooting = gameObject.transform.Find("ShootingPoint").GetComponent<StageTwoPlayerShooting>();
         respawnRef = GameObject.Find("StageTwoSpawningSystem");
         respawn = respawnRef.GetComponent<StageTwoPlayerSpawnManager>();
         hpRef = GameObject.FindGameObjectWithTag("Health");

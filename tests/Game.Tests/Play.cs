@@ -1,0 +1,49 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The stand-in's scene and frame loop are one per process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Loads a stage as the example does and plays frames of held input.
+static class Play
+{
+    public static readonly Vector3[] corners = { new Vector3(-20, 0, -20), new Vector3(20, 0, -20), new Vector3(-20, 0, 20), new Vector3(20, 0, 20) };
+
+    // Past the start, where each health stat begins at 0 and the player and bots go through one death and respawn.
+    public static void Load(string stage, int seed = 1, int frames = 125)
+    {
+        Stages.Load(stage, seed);
+        Frames(frames);
+    }
+
+    public static void Frames(int count, params string[] keys)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Input.Hold(keys, 0);
+            Host.Frame();
+        }
+    }
+
+    public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
+
+    public static GameObject[] Bots => GameObject.FindGameObjectsWithTag("Bot");
+
+    public static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
+
+    public static string Shown(string tag) => GameObject.FindGameObjectWithTag(tag).GetComponentInChildren<Text>().text;
+
+    public static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
+        Assert.True((expected - actual).magnitude < tolerance, $"expected {expected}, was {actual}");
+
+    public static bool AtCorner(GameObject entity) => corners.Any(c => (c - entity.transform.position).magnitude < 0.01f);
+
+    // Leaves the player alone in the stage.
+    public static void RemoveBots()
+    {
+        foreach (GameObject bot in Bots)
+            Object.Destroy(bot);
+    }
+}
