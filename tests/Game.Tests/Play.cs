@@ -11,11 +11,15 @@ static class Play
 {
     public static readonly Vector3[] corners = { new Vector3(-20, 0, -20), new Vector3(20, 0, -20), new Vector3(-20, 0, 20), new Vector3(20, 0, 20) };
 
-    // Past the start, where each health stat begins at 0 and the player and bots go through one death and respawn.
-    public static void Load(string stage, int seed = 1, int frames = 125)
+    // Past the start, where each health stat begins at 0 and the player and bots go through one death and respawn;
+    // keeps the first of the bots spawned in the first frame, so that the others do not shoot the player.
+    public static void Load(string stage, int bots = 0, int frames = 125)
     {
-        Stages.Load(stage, seed);
-        Frames(frames);
+        Stages.Load(stage, 1);
+        Frames(1);
+        foreach (GameObject bot in Bots.Skip(bots))
+            Object.Destroy(bot);
+        Frames(frames - 1);
     }
 
     public static void Frames(int count, params string[] keys)
@@ -38,12 +42,6 @@ static class Play
     public static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
         Assert.True((expected - actual).magnitude < tolerance, $"expected {expected}, was {actual}");
 
-    public static bool AtCorner(GameObject entity) => corners.Any(c => (c - entity.transform.position).magnitude < 0.01f);
-
-    // Leaves the player alone in the stage.
-    public static void RemoveBots()
-    {
-        foreach (GameObject bot in Bots)
-            Object.Destroy(bot);
-    }
+    // Within one frame of an agent's step.
+    public static bool AtCorner(GameObject entity) => corners.Any(c => (c - entity.transform.position).magnitude < 0.1f);
 }
