@@ -78,12 +78,14 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.AI
 {
-    // Moves its object straight toward the destination at its speed, facing where it goes.
+    // Moves its object straight toward the destination at its speed, facing where it goes, and, as
+    // Unity's avoidance keeps agents apart, takes no step closer than their radii to another agent.
     public class NavMeshAgent : Behaviour
     {
         bool moving;
 
         public float speed = 3.5f;
+        public float radius = 0.5f;
 
         public Vector3 destination { get; private set; }
 
@@ -102,8 +104,12 @@ namespace UnityEngine.AI
             if (!moving || way.magnitude < 0.001f)
                 return;
             transform.rotation = Quaternion.Euler(0, (float)(Math.Atan2(way.x, way.z) * 180 / Math.PI), 0);
-            transform.position += way.magnitude <= step ? way : way * (step / way.magnitude);
+            Vector3 next = transform.position + (way.magnitude <= step ? way : way * (step / way.magnitude));
+            if (!Host.objects.Select(o => o.GetComponent<NavMeshAgent>()).Any(other => other != null && other != this && other.enabled && Apart(other, next) < radius + other.radius && Apart(other, next) < Apart(other, transform.position)))
+                transform.position = next;
         }
+
+        static float Apart(NavMeshAgent other, Vector3 point) => new Vector3(other.transform.position.x - point.x, 0, other.transform.position.z - point.z).magnitude;
     }
 }
 
