@@ -51,12 +51,12 @@ public class PickupTests
         Assert.Equal(100, (int)gun.playerCurrentTotalAmmo);
         Assert.True(health[0].GetComponent<CapsuleCollider>().enabled && ammo[0].GetComponent<CapsuleCollider>().enabled);
 
-        player.playerCurrentHealth = 75;
-        gun.playerCurrentTotalAmmo = 90;
+        player.playerCurrentHealth = 50;
+        gun.playerCurrentTotalAmmo = 50;
         StepOn(health[0]);
         StepOn(ammo[0]);
-        Assert.Equal(100, (int)player.playerCurrentHealth);
-        Assert.Equal(100, (int)gun.playerCurrentTotalAmmo);
+        Assert.Equal(75, (int)player.playerCurrentHealth);
+        Assert.Equal(60, (int)gun.playerCurrentTotalAmmo);
 
         player.playerCurrentHealth = 76;
         gun.playerCurrentTotalAmmo = 91;
