@@ -20,10 +20,11 @@ public static class Program
         {
             var tokens = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
             int frames = 1;
-            if (tokens.Count > 0 && int.TryParse(tokens[0], out frames))
+            if (tokens.Count > 0 && int.TryParse(tokens[0], out int count))
+            {
+                frames = count;
                 tokens.RemoveAt(0);
-            else
-                frames = 1;
+            }
             string axis = tokens.FirstOrDefault(t => t.StartsWith("mousex="));
             float mouseX = axis == null ? 0 : float.Parse(axis.Substring(7), CultureInfo.InvariantCulture);
             var keys = tokens.Where(t => t != axis).Select(t => t == "shift" ? "left shift" : t.StartsWith("mouse") ? "mouse " + t.Substring(5) : t).ToArray();
