@@ -130,7 +130,7 @@ public class BotPathfinding : MonoBehaviour {
 
                 Vector3 closestMagVector = new Vector3(difX, 0, difZ);
 
-                closestMag = closestMagVector.sqrMagnitude;
+                closestMag = closestMagVector.magnitude;
 
                 //if the distance is less than the mock range, then overwrite with the current collider
                 if (closestMag < mockRange)
@@ -140,6 +140,8 @@ public class BotPathfinding : MonoBehaviour {
                     closestEntity = hitColliders[i].gameObject;
                 }
             }
+
+            closestMag = mockRange;
         }
 
         gameObject.layer = gameObjectLayerCache;
@@ -148,7 +150,7 @@ public class BotPathfinding : MonoBehaviour {
         {
             StartCoroutine(DetectState(closestEntity));
         }
-        else
+        else if (agent.remainingDistance < 0.5f)
         {
             if (closestMag <= 5f)
             {

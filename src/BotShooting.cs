@@ -50,9 +50,9 @@ public class BotShooting : MonoBehaviour
 
     public void Reload()
     {
-        int neededAmmo = botMaxMagStat - botCurrentMagAmmo;
+        int neededAmmo = Mathf.Min(botMaxMagStat - botCurrentMagAmmo, botCurrentTotalAmmo);
 
-        botCurrentMagAmmo = botMaxMagStat;
+        botCurrentMagAmmo += neededAmmo;
         botCurrentTotalAmmo -= neededAmmo;
     }
 

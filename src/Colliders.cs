@@ -34,7 +34,7 @@ public class Colliders : MonoBehaviour
         }
 
 
-        if (gameObject.CompareTag("AmmoPickup"))
+        if (gameObject.CompareTag("AmmoPickup") && entity.CompareTag("Player"))
         {
             if (shooting.playerCurrentTotalAmmo < shooting.playerMaxAmmo)
             {
@@ -63,7 +63,7 @@ public class Colliders : MonoBehaviour
             }
         }
 
-        if (gameObject.CompareTag("HealthPickup"))
+        if (gameObject.CompareTag("HealthPickup") && entity.CompareTag("Player"))
         {
             if (player.playerCurrentHealth < player.playerMaxHealth)
             {

@@ -45,7 +45,7 @@ public class GameController : MonoBehaviour
         GameObject BotPlayerOne = Resources.Load("BotPlayers/Bot_One", typeof(GameObject)) as GameObject;
         GameObject BotPlayerTwo = Resources.Load("BotPlayers/Bot_Two", typeof(GameObject)) as GameObject;
 
-        PlayerSpawnManager playerControl = Resources.Load("ArenaElements/SpawningSystem", typeof(PlayerSpawnManager)) as PlayerSpawnManager;
+        PlayerSpawnManager playerControl = GameObject.Find("SpawningSystem").GetComponent<PlayerSpawnManager>();
 
         GameObject StatsRef = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
         GameObject AmmoRef = Resources.Load("Player/Ammo", typeof(GameObject)) as GameObject;
@@ -72,7 +72,7 @@ public class GameController : MonoBehaviour
         AmmoObject.transform.SetParent(GameObject.Find("AmmoContainer").transform, false);
         ReticuleObject.transform.SetParent(GameObject.Find("ReticuleContainer").transform, false);
 
-        musicController = MusicManager.GetComponent<MusicManagerV2>();
+        musicController = Instantiate(MusicManager).GetComponent<MusicManagerV2>();
 
         player.enabled = true;
         playerList.enabled = true;

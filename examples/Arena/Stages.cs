@@ -74,15 +74,6 @@ public static class Stages
         return asset;
     }
 
-    static GameObject SpawnAsset(string path, Type manager)
-    {
-        GameObject asset = Asset(path, Make(path.Split('/')[1], null, Vector3.zero, "Untagged", manager));
-        dynamic players = asset.GetComponent(manager);
-        players.humanList = new GameObject[1];
-        players.botList = new GameObject[2];
-        return asset;
-    }
-
     static GameObject MusicManagerV2()
     {
         GameObject music = Make("MusicManager", null, Vector3.zero, "MusicManager", typeof(MusicManagerV2));
@@ -91,13 +82,14 @@ public static class Stages
         return music;
     }
 
-    static GameObject Spawning(string name, GameObject human, GameObject[] bots, Type colliders, params Type[] managers)
+    // The spawning system's lists are sized here; the game controller hands the player and bot prefabs to them.
+    static GameObject Spawning(string name, int bots, Type colliders, params Type[] managers)
     {
         GameObject system = Make(name, null, Vector3.zero, "Untagged", managers);
         dynamic players = system.GetComponent(managers[0]);
-        players.humanList = new[] { human };
-        players.botList = bots;
-        players.playerList = new GameObject[1 + bots.Length];
+        players.humanList = new GameObject[1];
+        players.botList = new GameObject[bots];
+        players.playerList = new GameObject[1 + bots];
         players.spawnPoints = Points(system, "PlayerSpawn", corners);
         HealthPickupSpawnManager health = system.GetComponent<HealthPickupSpawnManager>();
         health.healthPickup = Pickup("HealthPickup", colliders);
@@ -146,20 +138,19 @@ public static class Stages
         GameObject player = Asset("Player/Player", Player("Player", typeof(PlayerController), typeof(PlayerShooting)));
         Make("HealthText", player.transform, Vector3.zero, "Untagged", typeof(Text), typeof(HealthText));
         Make("ArmourText", player.transform, Vector3.zero, "Untagged", typeof(Text), typeof(ArmourText));
-        GameObject stageOnePlayer = Asset("Player/StageOnePlayer", Player("StageOnePlayer", typeof(StageOnePlayerController), typeof(PlayerShooting)));
-        GameObject stageTwoPlayer = Asset("Player/StageTwoPlayer", Player("StageTwoPlayer", typeof(StageTwoPlayerController), typeof(StageTwoPlayerShooting)));
-        var bots = new[] { "Bot_One", "Bot_Two" }.Select(name => Asset("BotPlayers/" + name, Bot(name, typeof(BotHealth), typeof(BotPathfinding), typeof(BotShooting)))).ToArray();
-        var stageTwoBots = new[] { "StageTwo_Bot_One", "StageTwo_Bot_Two" }.Select(name => Asset("BotPlayers/" + name, Bot(name, typeof(StageTwoBotHealth), typeof(StageTwoBotPathfinding), typeof(StageTwoBotShooting)))).ToArray();
-        SpawnAsset("ArenaElements/SpawningSystem", typeof(PlayerSpawnManager));
-        SpawnAsset("ArenaElements/StageOneSpawningSystem", typeof(StageOnePlayerSpawnManager));
-        SpawnAsset("ArenaElements/StageTwoSpawningSystem", typeof(StageTwoPlayerSpawnManager));
+        Asset("Player/StageOnePlayer", Player("StageOnePlayer", typeof(StageOnePlayerController), typeof(PlayerShooting)));
+        Asset("Player/StageTwoPlayer", Player("StageTwoPlayer", typeof(StageTwoPlayerController), typeof(StageTwoPlayerShooting)));
+        foreach (string name in new[] { "Bot_One", "Bot_Two" })
+            Asset("BotPlayers/" + name, Bot(name, typeof(BotHealth), typeof(BotPathfinding), typeof(BotShooting)));
+        foreach (string name in new[] { "StageTwo_Bot_One", "StageTwo_Bot_Two" })
+            Asset("BotPlayers/" + name, Bot(name, typeof(StageTwoBotHealth), typeof(StageTwoBotPathfinding), typeof(StageTwoBotShooting)));
 
         if (stage == "arena")
         {
             GameObject manager = Make("BeatGraphicManager", null, Vector3.zero, "Untagged", typeof(BeatGraphicManager));
             manager.GetComponent<BeatGraphicManager>().beatGraphic = beat;
-            Host.Load(MusicManagerV2(), canvas, Make("GameController", null, Vector3.zero, "GameController", typeof(GameController)),
-                Spawning("SpawningSystem", player, bots, typeof(Colliders), typeof(PlayerSpawnManager), typeof(HealthPickupSpawnManager), typeof(AmmoPickupSpawnManager), typeof(MusicPickupSpawnManager)),
+            Host.Load(canvas, Make("GameController", null, Vector3.zero, "GameController", typeof(GameController)),
+                Spawning("SpawningSystem", 2, typeof(Colliders), typeof(PlayerSpawnManager), typeof(HealthPickupSpawnManager), typeof(AmmoPickupSpawnManager), typeof(MusicPickupSpawnManager)),
                 Waypoints(), Make("BeatGraphicController", null, Vector3.zero, "Untagged", typeof(BeatGraphicController)), manager);
         }
         else if (stage == "stage-one")
@@ -171,13 +162,13 @@ public static class Stages
             foreach (AudioSource source in first.setlist)
                 source.enabled = false;
             Host.Load(canvas, Make("GameController", null, Vector3.zero, "GameController", typeof(StageOneGameController)),
-                Spawning("StageOneSpawningSystem", stageOnePlayer, new GameObject[0], typeof(StageOneColliders), typeof(StageOnePlayerSpawnManager), typeof(PickupRespawn), typeof(HealthPickupSpawnManager), typeof(AmmoPickupSpawnManager)),
+                Spawning("StageOneSpawningSystem", 0, typeof(StageOneColliders), typeof(StageOnePlayerSpawnManager), typeof(PickupRespawn), typeof(HealthPickupSpawnManager), typeof(AmmoPickupSpawnManager)),
                 music);
         }
         else
         {
             Host.Load(canvas, Make("GameController", null, Vector3.zero, "GameController", typeof(StageTwoGameController)),
-                Spawning("StageTwoSpawningSystem", stageTwoPlayer, stageTwoBots, typeof(StageTwoColliders), typeof(StageTwoPlayerSpawnManager), typeof(PickupRespawn), typeof(HealthPickupSpawnManager), typeof(AmmoPickupSpawnManager)),
+                Spawning("StageTwoSpawningSystem", 2, typeof(StageTwoColliders), typeof(StageTwoPlayerSpawnManager), typeof(PickupRespawn), typeof(HealthPickupSpawnManager), typeof(AmmoPickupSpawnManager)),
                 Waypoints());
         }
     }

@@ -89,6 +89,9 @@ namespace UnityEngine.AI
 
         public Vector3 destination { get; private set; }
 
+        // Flat distance left to the destination; 0 before the first one.
+        public float remainingDistance => moving ? Apart(this, destination) : 0;
+
         public bool SetDestination(Vector3 target)
         {
             destination = target;

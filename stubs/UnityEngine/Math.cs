@@ -1,4 +1,4 @@
-// Stand-in for Unity: vectors, rotations, colours, rays and random numbers. Not Unity's code.
+// Stand-in for Unity: vectors, rotations, colours, rays, random numbers and Mathf.Min. Not Unity's code.
 using System;
 
 namespace UnityEngine
@@ -108,6 +108,11 @@ namespace UnityEngine
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
 
         public static float value => (float)generator.NextDouble();
+    }
+
+    public static class Mathf
+    {
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Debug

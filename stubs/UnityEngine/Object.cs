@@ -98,6 +98,8 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }
 
     public class Behaviour : Component

@@ -18,15 +18,24 @@ public class BotTests
         dynamic gun = bot.transform.Find("Gun").GetComponent<MonoBehaviour>();
         Play.Player.transform.position = Vector3.zero;
         bot.transform.position = new Vector3(0, 0, 10);
-        Play.Frames(150);
-        Assert.InRange(bot.transform.position.magnitude, 1f, 3.9f);
+        // An entity farther off, and last among those the bot sees.
+        Object.Instantiate(new GameObject("Far", typeof(CapsuleCollider)) { layer = 8 }, new Vector3(0, 0, 40), Quaternion.identity);
+        Play.Frames(60);
         Assert.True(player.playerCurrentHealth < 100);
+        Assert.InRange(bot.transform.position.z, 5f, 7f);
+        Play.Frames(40);
+        Assert.InRange(bot.transform.position.magnitude, 1f, 3.9f);
         Assert.True(gun.botCurrentMagAmmo < 10);
         int total = gun.botCurrentTotalAmmo;
         gun.botCurrentMagAmmo = 0;
         Play.Frames(1);
         Assert.Equal(10, (int)gun.botCurrentMagAmmo);
         Assert.Equal(total - 10, (int)gun.botCurrentTotalAmmo);
+        gun.botCurrentMagAmmo = 0;
+        gun.botCurrentTotalAmmo = 4;
+        Play.Frames(1);
+        Assert.Equal(4, (int)gun.botCurrentMagAmmo);
+        Assert.Equal(0, (int)gun.botCurrentTotalAmmo);
     }
 
     [Theory]
@@ -55,19 +64,27 @@ public class BotTests
         GameObject bot = Play.Bots[0];
         dynamic path = bot.GetComponent(stage == "arena" ? typeof(BotPathfinding) : typeof(StageTwoBotPathfinding));
         NavMeshAgent agent = bot.GetComponent<NavMeshAgent>();
+        // A new destination once the bot stands at the last one.
+        void Arrive()
+        {
+            bot.transform.position = agent.destination;
+            path.PassiveState();
+        }
         path.botLifeStats.botCurrentHealth = 40;
         path.shoot.botCurrentTotalAmmo = 20;
-        path.PassiveState();
+        Arrive();
         Assert.Contains(agent.destination, Positions(path.healthList.spawnPoints));
         path.botLifeStats.botCurrentHealth = 100;
         path.PassiveState();
+        Assert.Contains(agent.destination, Positions(path.healthList.spawnPoints));
+        Arrive();
         Assert.Contains(agent.destination, Positions(path.ammoList.spawnPoints));
         path.shoot.botCurrentTotalAmmo = 50;
         Vector3[] music = stage == "arena" ? Positions(path.musicList.spawnPoints) : new Vector3[0];
         Vector3[] waypoints = Positions(path.waypointList.waypoints);
         var chosen = Enumerable.Range(0, 20).Select(i =>
         {
-            path.PassiveState();
+            Arrive();
             return agent.destination;
         }).ToList();
         Assert.All(chosen, destination => Assert.Contains(destination, music.Concat(waypoints)));

@@ -23,6 +23,7 @@ public class MusicTests
         var seen = new HashSet<GameObject>(Play.Tagged("MusicOneBeat"));
         int before = seen.Count;
         var xs = new List<float>();
+        var damages = new List<(bool, int)>();
         float alpha = 1;
         for (int frame = 0; frame < 200; frame++)
         {
@@ -33,13 +34,15 @@ public class MusicTests
             }
             Play.Frames(1);
             seen.UnionWith(Play.Tagged("MusicOneBeat"));
+            damages.Add((gun.trueRefBool, gun.shotDamage));
         }
         Assert.InRange(seen.Count - before, 18, 20);
         Assert.Equal(600, xs.First());
         Assert.Contains(xs, x => x > 395 && x < 405);
         Assert.InRange(xs.Last(), 335, 340);
         Assert.True(alpha < 0.5f);
-        Assert.Equal(50, gun.shotDamage);
+        Assert.Contains((true, 50), damages);
+        Assert.All(damages, damage => Assert.Equal(damage.Item1 ? 50 : 25, damage.Item2));
 
         GameObject[] onScreen = Play.Tagged("MusicOneBeat");
         Play.Frames(1, "u");
@@ -60,7 +63,6 @@ public class MusicTests
             ("UI/Beat", 394f, false), ("UI/Beat", 396f, true), ("UI/Beat", 404f, true), ("UI/Beat", 406f, false),
             ("UI/SongThreeBeat", 389f, false), ("UI/SongThreeBeat", 391f, true), ("UI/SongThreeBeat", 409f, true), ("UI/SongThreeBeat", 411f, false) })
         {
-            gun.trueRefBool = false;
             GameObject beat = Object.Instantiate((GameObject)Resources.Load(path, typeof(GameObject)));
             beat.transform.localPosition = new Vector3(x, 0, 0);
             Play.Frames(1);

@@ -3,12 +3,12 @@ using Xunit;
 
 public class PickupTests
 {
-    static void StepOn(GameObject pickup)
+    static void StepOn(GameObject pickup, GameObject entity = null)
     {
-        Transform player = Play.Player.transform;
-        player.position = pickup.transform.position - Vector3.up * 0.5f;
+        Transform walker = (entity ?? Play.Player).transform;
+        walker.position = pickup.transform.position - Vector3.up * 0.5f;
         Play.Frames(1);
-        player.position = Vector3.zero;
+        walker.position = Vector3.zero;
         Play.Frames(1);
     }
 
@@ -53,6 +53,14 @@ public class PickupTests
 
         player.playerCurrentHealth = 50;
         gun.playerCurrentTotalAmmo = 50;
+        // Anything else that walks in, a bot say, leaves the pickups to the player.
+        GameObject other = Object.Instantiate(new GameObject("Other", typeof(CapsuleCollider)));
+        StepOn(health[0], other);
+        StepOn(ammo[0], other);
+        Object.Destroy(other);
+        Assert.Equal(50, (int)player.playerCurrentHealth);
+        Assert.Equal(50, (int)gun.playerCurrentTotalAmmo);
+        Assert.True(health[0].GetComponent<CapsuleCollider>().enabled && ammo[0].GetComponent<CapsuleCollider>().enabled);
         StepOn(health[0]);
         StepOn(ammo[0]);
         Assert.Equal(75, (int)player.playerCurrentHealth);

@@ -24,7 +24,7 @@ public class PlayerTests
         Play.Frames(10, "mouse 1");
         Assert.InRange(Camera.main.fieldOfView, 36f, 40f);
         Play.Frames(50, "mouse 1", "s");
-        Assert.InRange(-player.position.z, 0.0001f, 5.01f);
+        Play.Near(new Vector3(0, 0, -5), player.position);
         Play.Frames(10);
         Assert.InRange(Camera.main.fieldOfView, 60f, 63.7f);
         Input.Hold(new string[0], 30);
@@ -55,6 +55,11 @@ public class PlayerTests
         Assert.Equal(9, (int)gun.playerCurrentMagAmmo);
         Play.Frames(3);
         Assert.Equal("10/49", Play.Shown("AmmoCount"));
+        gun.playerCurrentMagAmmo = 0;
+        gun.playerCurrentTotalAmmo = 4;
+        Play.Frames(1, "r");
+        Play.Frames(51);
+        Assert.Equal("4/0", Play.Shown("AmmoCount"));
     }
 
     [Fact]

@@ -28,6 +28,7 @@ public class StartTests
         MusicManagerV2 music = GameObject.FindGameObjectWithTag("MusicManager").GetComponent<MusicManagerV2>();
         Assert.True(music.musicOne && music.audioOne.isPlaying);
         Assert.Equal(1f, music.audioOne.volume);
+        Assert.Same(music, controller.musicController);
     }
 
     [Fact]
@@ -58,5 +59,6 @@ public class StartTests
         Assert.All(Play.Tagged("Player").Concat(Play.Bots), entity => Assert.True(Play.AtCorner(entity)));
         Assert.Equal(2, Play.Tagged("HealthPickup").Length);
         Assert.Equal(2, Play.Tagged("AmmoPickup").Length);
+        Assert.True(GameObject.FindGameObjectWithTag("MusicManager").GetComponent<MusicManagerV2>().musicOne);
     }
 }

@@ -60,6 +60,11 @@ public class MusicThreeBeatScript : MonoBehaviour
             beatHitPoss = true;
             shoots.trueRefBool = beatHitPoss;
         }
+        else
+        {
+            beatHitPoss = false;
+            shoots.trueRefBool = beatHitPoss;
+        }
 
 
         if (beatPos.transform.localPosition.x < 340)

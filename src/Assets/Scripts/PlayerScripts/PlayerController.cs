@@ -74,6 +74,10 @@ public class PlayerController : MonoBehaviour
 		{
 			currentSpeed = speed * 1.5f;
 		}
+		else
+		{
+			currentSpeed = speed;
+		}
 
 		if (Input.GetMouseButton(1))
 		{

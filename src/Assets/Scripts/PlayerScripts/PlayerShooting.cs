@@ -55,10 +55,10 @@ public class PlayerShooting : MonoBehaviour
 
     void Reload()
     {
-        var ammoCount = playerMaxMagStat - playerCurrentMagAmmo;
+        var ammoCount = Mathf.Min(playerMaxMagStat - playerCurrentMagAmmo, playerCurrentTotalAmmo);
 
         // Add ammo back
-        playerCurrentMagAmmo = playerMaxMagStat;
+        playerCurrentMagAmmo += ammoCount;
 
         // Remove ammo from total count.
         playerCurrentTotalAmmo -= ammoCount;
@@ -102,6 +102,8 @@ public class PlayerShooting : MonoBehaviour
     {
         if (trueRefBool == true)
             shotDamage = 50;
+        else
+            shotDamage = 25;
 
         currentAmmoMagStat = playerCurrentMagAmmo;
         currentAmmoTotalStat = playerCurrentTotalAmmo;

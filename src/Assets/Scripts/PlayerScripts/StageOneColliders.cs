@@ -23,7 +23,7 @@ public class StageOneColliders : MonoBehaviour
 
     void OnTriggerEnter(Collider entity)
     {
-        if (gameObject.CompareTag("AmmoPickup"))
+        if (gameObject.CompareTag("AmmoPickup") && entity.CompareTag("Player"))
         {
             if (shooting.playerCurrentTotalAmmo < shooting.playerMaxAmmo)
             {
@@ -50,7 +50,7 @@ public class StageOneColliders : MonoBehaviour
             }
         }
 
-        if (gameObject.CompareTag("HealthPickup"))
+        if (gameObject.CompareTag("HealthPickup") && entity.CompareTag("Player"))
         {
             if (player.playerCurrentHealth < player.playerMaxHealth)
             {

@@ -39,7 +39,7 @@ public class StageOneGameController : MonoBehaviour
 
         var BOT_FOLDER_TWO = Resources.Load("BotPlayers/Bot_Two", typeof(GameObject)) as GameObject;
 
-        var STAGE_ONE_SPAWN_FOLDER = Resources.Load("ArenaElements/StageOneSpawningSystem", typeof(StageOnePlayerSpawnManager)) as StageOnePlayerSpawnManager;
+        var STAGE_ONE_SPAWN_FOLDER = GameObject.Find("StageOneSpawningSystem").GetComponent<StageOnePlayerSpawnManager>();
 
         var STATS_FOLDER = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
 

@@ -125,14 +125,15 @@ public class StageTwoBotPathfinding : MonoBehaviour
                 difX = gameObject.transform.position.x - colliders[i].transform.position.x;
                 difZ = gameObject.transform.position.z - colliders[i].transform.position.z;
                 Vector3 flatVector3 = new Vector3(difX, 0, difZ);
-                float flatSquareMag = flatVector3.sqrMagnitude;
-                closestMag = flatSquareMag;
+                float flatMag = flatVector3.magnitude;
+                closestMag = flatMag;
                 if (closestMag < recordMag)
                 {
                     recordMag = closestMag;
                     closestEntity = colliders[i].gameObject;
                 }
             }
+            closestMag = recordMag;
         }
         gameObject.layer = oldLayer;
 
@@ -140,7 +141,7 @@ public class StageTwoBotPathfinding : MonoBehaviour
         {
             StartCoroutine(DetectState(closestEntity));
         }
-        else
+        else if (agent.remainingDistance < 0.5f)
         {
             if(closestMag <= 5f)
             {

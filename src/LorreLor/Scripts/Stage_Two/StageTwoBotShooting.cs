@@ -45,9 +45,9 @@ public class StageTwoBotShooting : MonoBehaviour
     public void Reload()
     {
 
-        int reloadAmount = botMaxMagStat - botCurrentMagAmmo;
+        int reloadAmount = Mathf.Min(botMaxMagStat - botCurrentMagAmmo, botCurrentTotalAmmo);
 
-        botCurrentMagAmmo = botMaxMagStat;
+        botCurrentMagAmmo += reloadAmount;
 
         botCurrentTotalAmmo -= reloadAmount;
 

@@ -20,7 +20,7 @@ public class StageTwoColliders : MonoBehaviour
 
     void OnTriggerEnter(Collider entity)
     {
-        if (gameObject.CompareTag("AmmoPickup"))
+        if (gameObject.CompareTag("AmmoPickup") && entity.CompareTag("Player"))
         {
             if (shooting.playerCurrentTotalAmmo < shooting.playerMaxAmmo)
             {
@@ -42,7 +42,7 @@ public class StageTwoColliders : MonoBehaviour
             }
 
         }
-        if (gameObject.CompareTag("HealthPickup"))
+        if (gameObject.CompareTag("HealthPickup") && entity.CompareTag("Player"))
         {
             if (player.playerCurrentHealth < player.playerMaxHealth)
             {

@@ -19,7 +19,7 @@ public class StageTwoGameController : MonoBehaviour
         GameObject player_one = Resources.Load("Player/StageTwoPlayer", typeof(GameObject)) as GameObject;
         GameObject botplayer_one = Resources.Load("BotPlayers/StageTwo_Bot_One", typeof(GameObject)) as GameObject;
         GameObject botplayer_two = Resources.Load("BotPlayers/StageTwo_Bot_Two", typeof(GameObject)) as GameObject;
-        StageTwoPlayerSpawnManager playerSpawnSystem = Resources.Load("ArenaElements/StageTwoSpawningSystem", typeof(StageTwoPlayerSpawnManager)) as StageTwoPlayerSpawnManager;
+        StageTwoPlayerSpawnManager playerSpawnSystem = GameObject.Find("StageTwoSpawningSystem").GetComponent<StageTwoPlayerSpawnManager>();
 
         GameObject playerStats = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
         GameObject playerAmmo = Resources.Load("Player/Ammo", typeof(GameObject)) as GameObject;
@@ -45,7 +45,7 @@ public class StageTwoGameController : MonoBehaviour
         ammoClone.transform.SetParent(GameObject.Find("AmmoContainer").transform, false);
         reticuleClone.transform.SetParent(GameObject.Find("ReticuleContainer").transform, false);
 
-        musicController = musicManager.GetComponent<MusicManagerV2>();
+        musicController = Instantiate(musicManager).GetComponent<MusicManagerV2>();
 
         player.enabled = true;
         playerList.enabled = true;

@@ -51,9 +51,9 @@ public class StageTwoPlayerShooting : MonoBehaviour
     void Reload()
     {
 
-        int reloadAmount = playerMaxMagStat - playerCurrentMagAmmo;
+        int reloadAmount = Mathf.Min(playerMaxMagStat - playerCurrentMagAmmo, playerCurrentTotalAmmo);
 
-        playerCurrentMagAmmo = playerMaxMagStat;
+        playerCurrentMagAmmo += reloadAmount;
 
         playerCurrentTotalAmmo -= reloadAmount;
 
