@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour
         GameObject StatsRef = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
         GameObject AmmoRef = Resources.Load("Player/Ammo", typeof(GameObject)) as GameObject;
         GameObject ReticuleRef = Resources.Load("Player/Reticule", typeof(GameObject)) as GameObject;
-        GameObject MusicManager = Resources.Load("ArenaElements/MusicManager", typeof(GameObject)) as GameObject;
+        GameObject musicManager = Resources.Load("ArenaElements/MusicManager", typeof(GameObject)) as GameObject;
 
         //All Instances are Initiated after the above resources are pulled from their rescive locations
         player = Player.GetComponent<PlayerController>();
@@ -72,7 +72,7 @@ public class GameController : MonoBehaviour
         AmmoObject.transform.SetParent(GameObject.Find("AmmoContainer").transform, false);
         ReticuleObject.transform.SetParent(GameObject.Find("ReticuleContainer").transform, false);
 
-        musicController = Instantiate(MusicManager).GetComponent<MusicManagerV2>();
+        musicController = Instantiate(musicManager).GetComponent<MusicManagerV2>();
 
         player.enabled = true;
         playerList.enabled = true;

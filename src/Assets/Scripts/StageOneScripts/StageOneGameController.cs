@@ -33,49 +33,49 @@ public class StageOneGameController : MonoBehaviour
 
     private void GameInstantiate()
     {
-        var PLAYER_FOLDER = Resources.Load("Player/StageOnePlayer", typeof(GameObject)) as GameObject;
+        var playerOne = Resources.Load("Player/StageOnePlayer", typeof(GameObject)) as GameObject;
 
-        var BOT_FOLDER_ONE = Resources.Load("BotPlayers/Bot_One", typeof(GameObject)) as GameObject;
+        var botPlayerOne = Resources.Load("BotPlayers/Bot_One", typeof(GameObject)) as GameObject;
 
-        var BOT_FOLDER_TWO = Resources.Load("BotPlayers/Bot_Two", typeof(GameObject)) as GameObject;
+        var botPlayerTwo = Resources.Load("BotPlayers/Bot_Two", typeof(GameObject)) as GameObject;
 
-        var STAGE_ONE_SPAWN_FOLDER = GameObject.Find("StageOneSpawningSystem").GetComponent<StageOnePlayerSpawnManager>();
+        var playerSpawnSystem = GameObject.Find("StageOneSpawningSystem").GetComponent<StageOnePlayerSpawnManager>();
 
-        var STATS_FOLDER = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
+        var playerStats = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
 
-        var AMMO_FOLDER = Resources.Load("Player/Ammo", typeof(GameObject)) as GameObject;
+        var playerAmmo = Resources.Load("Player/Ammo", typeof(GameObject)) as GameObject;
 
-        var RETICULE_FOLDER = Resources.Load("Player/Reticule", typeof(GameObject)) as GameObject;
+        var playerReticule = Resources.Load("Player/Reticule", typeof(GameObject)) as GameObject;
 
-        var MUSIC_FOLDER = Resources.Load("ArenaElements/MusicManager", typeof(GameObject)) as GameObject;
+        var musicManager = Resources.Load("ArenaElements/MusicManager", typeof(GameObject)) as GameObject;
 
-        player = PLAYER_FOLDER.GetComponent<StageOnePlayerController>();
+        player = playerOne.GetComponent<StageOnePlayerController>();
 
-        playerList = STAGE_ONE_SPAWN_FOLDER.GetComponent<StageOnePlayerSpawnManager>(); 
+        playerList = playerSpawnSystem.GetComponent<StageOnePlayerSpawnManager>(); 
 
-        statsRef = STATS_FOLDER;
-        ammoRef = AMMO_FOLDER;
-        reticuleRef = RETICULE_FOLDER;
+        statsRef = playerStats;
+        ammoRef = playerAmmo;
+        reticuleRef = playerReticule;
 
         
 
         // Human instantiation
-        playerList.humanList[0] = PLAYER_FOLDER;
+        playerList.humanList[0] = playerOne;
 
         // Stats instantiation
-        var STATS_FOLDER_CLONE = Instantiate(statsRef);
+        var statsClone = Instantiate(statsRef);
 
         // Ammo instantiation
-        var AMMO_FOLDER_CLONE = Instantiate(ammoRef);
+        var ammoClone = Instantiate(ammoRef);
 
         // Reticule instantiation
-        var RETICULE_CLONE = Instantiate(reticuleRef);
+        var reticuleClone = Instantiate(reticuleRef);
 
-        STATS_FOLDER_CLONE.transform.SetParent(GameObject.Find("StatsContainer").transform, false);
-        AMMO_FOLDER_CLONE.transform.SetParent(GameObject.Find("AmmoContainer").transform, false);
-        RETICULE_CLONE.transform.SetParent(GameObject.Find("ReticuleContainer").transform, false);
+        statsClone.transform.SetParent(GameObject.Find("StatsContainer").transform, false);
+        ammoClone.transform.SetParent(GameObject.Find("AmmoContainer").transform, false);
+        reticuleClone.transform.SetParent(GameObject.Find("ReticuleContainer").transform, false);
 
-        musicController = MUSIC_FOLDER.GetComponent<MusicManagerV2>();
+        musicController = musicManager.GetComponent<MusicManagerV2>();
 
         // Enable Key Components
         player.enabled = true;

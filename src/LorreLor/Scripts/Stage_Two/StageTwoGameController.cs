@@ -16,9 +16,9 @@ public class StageTwoGameController : MonoBehaviour
 
     private void GameInstantiate()
     {
-        GameObject player_one = Resources.Load("Player/StageTwoPlayer", typeof(GameObject)) as GameObject;
-        GameObject botplayer_one = Resources.Load("BotPlayers/StageTwo_Bot_One", typeof(GameObject)) as GameObject;
-        GameObject botplayer_two = Resources.Load("BotPlayers/StageTwo_Bot_Two", typeof(GameObject)) as GameObject;
+        GameObject playerOne = Resources.Load("Player/StageTwoPlayer", typeof(GameObject)) as GameObject;
+        GameObject botPlayerOne = Resources.Load("BotPlayers/StageTwo_Bot_One", typeof(GameObject)) as GameObject;
+        GameObject botPlayerTwo = Resources.Load("BotPlayers/StageTwo_Bot_Two", typeof(GameObject)) as GameObject;
         StageTwoPlayerSpawnManager playerSpawnSystem = GameObject.Find("StageTwoSpawningSystem").GetComponent<StageTwoPlayerSpawnManager>();
 
         GameObject playerStats = Resources.Load("Player/Stats", typeof(GameObject)) as GameObject;
@@ -26,20 +26,20 @@ public class StageTwoGameController : MonoBehaviour
         GameObject playerReticule = Resources.Load("Player/Reticule", typeof(GameObject)) as GameObject;
         GameObject musicManager = Resources.Load("ArenaElements/MusicManager", typeof(GameObject)) as GameObject;
 
-        player = player_one.GetComponent<StageTwoPlayerController>();
+        player = playerOne.GetComponent<StageTwoPlayerController>();
         playerList = playerSpawnSystem.GetComponent<StageTwoPlayerSpawnManager>();
         statsRef = playerStats;
         ammoRef = playerAmmo;
         reticuleRef = playerReticule;
 
-        playerList.humanList[0] = player_one;
-        playerList.botList[0] = botplayer_one;
-        playerList.botList[1] = botplayer_two;
+        playerList.humanList[0] = playerOne;
+        playerList.botList[0] = botPlayerOne;
+        playerList.botList[1] = botPlayerTwo;
 
 
-        GameObject statsClone = Instantiate(statsRef) as GameObject;
-        GameObject ammoClone = Instantiate(ammoRef) as GameObject;
-        GameObject reticuleClone = Instantiate(reticuleRef) as GameObject;
+        GameObject statsClone = Instantiate(statsRef);
+        GameObject ammoClone = Instantiate(ammoRef);
+        GameObject reticuleClone = Instantiate(reticuleRef);
 
         statsClone.transform.SetParent(GameObject.Find("StatsContainer").transform, false);
         ammoClone.transform.SetParent(GameObject.Find("AmmoContainer").transform, false);
