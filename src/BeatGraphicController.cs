@@ -70,10 +70,8 @@ public class BeatGraphicController : MonoBehaviour
 
         audioRef = GameObject.FindGameObjectWithTag("MusicManager").GetComponent<MusicManagerV2>();
 
-        GameObject Graphic = Resources.Load("UI/Beat", typeof(GameObject)) as GameObject;
-        GameObject GraphicThree = Resources.Load("UI/SongThreeBeat", typeof(GameObject)) as GameObject;
-        graphic = Graphic;
-        graphicThree = GraphicThree;
+        graphic = Resources.Load("UI/Beat", typeof(GameObject)) as GameObject;
+        graphicThree = Resources.Load("UI/SongThreeBeat", typeof(GameObject)) as GameObject;
         graphicDraw();
     }
 

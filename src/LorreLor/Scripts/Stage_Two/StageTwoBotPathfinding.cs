@@ -125,8 +125,7 @@ public class StageTwoBotPathfinding : MonoBehaviour
                 difX = gameObject.transform.position.x - colliders[i].transform.position.x;
                 difZ = gameObject.transform.position.z - colliders[i].transform.position.z;
                 Vector3 flatVector3 = new Vector3(difX, 0, difZ);
-                float flatMag = flatVector3.magnitude;
-                closestMag = flatMag;
+                closestMag = flatVector3.magnitude;
                 if (closestMag < recordMag)
                 {
                     recordMag = closestMag;
