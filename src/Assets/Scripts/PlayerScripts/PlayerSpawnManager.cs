@@ -21,7 +21,7 @@ public class PlayerSpawnManager : MonoBehaviour
     {
         for (int i = 0; i < playerList.Length; i++)
         {
-            var x = Random.Range(0, spawnPoints.Length);
+            var spawnPointIndex = Random.Range(0, spawnPoints.Length);
 
             if (i == 0)
             {
@@ -33,14 +33,14 @@ public class PlayerSpawnManager : MonoBehaviour
                 playerList[i] = botList[Random.Range(0, botList.Length)];
             }
 
-            Instantiate(playerList[i], spawnPoints[x].position, spawnPoints[x].rotation);
+            Instantiate(playerList[i], spawnPoints[spawnPointIndex].position, spawnPoints[spawnPointIndex].rotation);
         }
     }
 
 
     public void Respawn(GameObject entity, int currentHealth, int maxHealth)
     {
-        var x = Random.Range(0, spawnPoints.Length);
+        var spawnPointIndex = Random.Range(0, spawnPoints.Length);
         entity.GetComponent<NavMeshAgent>().enabled = true;
         entity.GetComponent<CapsuleCollider>().enabled = true;
 
@@ -54,7 +54,7 @@ public class PlayerSpawnManager : MonoBehaviour
             entity.GetComponent<BotPathfinding>().enabled = true;
         }
 
-        entity.transform.position = spawnPoints[x].transform.position;
-        entity.transform.rotation = spawnPoints[x].transform.rotation;
+        entity.transform.position = spawnPoints[spawnPointIndex].transform.position;
+        entity.transform.rotation = spawnPoints[spawnPointIndex].transform.rotation;
     }
 }

@@ -19,15 +19,15 @@ public class StageOnePlayerSpawnManager : MonoBehaviour
 
     void Spawn()
     {
-        var x = Random.Range(0, spawnPoints.Length);
+        var spawnPointIndex = Random.Range(0, spawnPoints.Length);
 
-        Instantiate(humanList[0], spawnPoints[x].position, spawnPoints[x].rotation);
+        Instantiate(humanList[0], spawnPoints[spawnPointIndex].position, spawnPoints[spawnPointIndex].rotation);
     }
 
 
     public void Respawn(GameObject entity, int currentHealth, int maxHealth)
     {
-        var x = Random.Range(0, spawnPoints.Length);
+        var spawnPointIndex = Random.Range(0, spawnPoints.Length);
         entity.GetComponent<NavMeshAgent>().enabled = true;
         entity.GetComponent<CapsuleCollider>().enabled = true;
 
@@ -41,7 +41,7 @@ public class StageOnePlayerSpawnManager : MonoBehaviour
             entity.GetComponent<BotPathfinding>().enabled = true;
         }
 
-        entity.transform.position = spawnPoints[x].transform.position;
-        entity.transform.rotation = spawnPoints[x].transform.rotation;
+        entity.transform.position = spawnPoints[spawnPointIndex].transform.position;
+        entity.transform.rotation = spawnPoints[spawnPointIndex].transform.rotation;
     }
 }

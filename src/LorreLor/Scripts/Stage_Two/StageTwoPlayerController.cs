@@ -102,13 +102,13 @@ public class StageTwoPlayerController : MonoBehaviour
 
         if(Input.GetKey("u"))
         {
-            GameObject[] test = GameObject.FindGameObjectsWithTag("MusicOneBeat");
+            GameObject[] beats = GameObject.FindGameObjectsWithTag("MusicOneBeat");
 
-            foreach(GameObject beatRef in test)
+            foreach(GameObject beat in beats)
             {
-                if(beatRef.transform.name == "Beat(Clone)")
+                if(beat.transform.name == "Beat(Clone)")
                 {
-                    Destroy(beatRef);
+                    Destroy(beat);
                 }
             }
         }
