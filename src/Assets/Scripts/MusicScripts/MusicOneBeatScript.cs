@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class MusicOneBeatScript : MonoBehaviour
 {
     public int beatVel = 5;
-    public GameObject dmgBool;
+    public GameObject shootingPoint;
     public PlayerShooting shoots;
     public bool beatHitPoss;
     public Image beatAlpha;
@@ -26,8 +26,8 @@ public class MusicOneBeatScript : MonoBehaviour
 
     void Awake()
     {
-        dmgBool = GameObject.Find("ShootingPoint");
-        shoots = dmgBool.GetComponent<PlayerShooting>();
+        shootingPoint = GameObject.Find("ShootingPoint");
+        shoots = shootingPoint.GetComponent<PlayerShooting>();
         beatHitPoss = shoots.trueRefBool;
         beatAlpha = gameObject.GetComponent<Image>();
         beatPos = GetComponent<RectTransform>();

@@ -5,7 +5,7 @@ using Random = UnityEngine.Random;
 public class MusicThreeBeatScript : MonoBehaviour
 {
     public int beatVel = 5;
-    public GameObject dmgBool;
+    public GameObject shootingPoint;
     public PlayerShooting shoots;
     public bool beatHitPoss;
     public Image beatAlpha;
@@ -27,8 +27,8 @@ public class MusicThreeBeatScript : MonoBehaviour
 
     void Awake()
     {
-        dmgBool = GameObject.Find("ShootingPoint");
-        shoots = dmgBool.GetComponent<PlayerShooting>();
+        shootingPoint = GameObject.Find("ShootingPoint");
+        shoots = shootingPoint.GetComponent<PlayerShooting>();
         beatHitPoss = shoots.trueRefBool;
         beatAlpha = gameObject.GetComponent<Image>();
         beatPos = GetComponent<RectTransform>();

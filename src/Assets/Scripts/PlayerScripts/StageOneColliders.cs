@@ -5,19 +5,19 @@ public class StageOneColliders : MonoBehaviour
     public PlayerShooting shooting;
     public StageOnePlayerController player;
 
-    public PickupRespawn re;
+    public PickupRespawn respawn;
 
 
     void Awake()
     {
-        re = GameObject.Find("StageOneSpawningSystem").GetComponent<PickupRespawn>();
+        respawn = GameObject.Find("StageOneSpawningSystem").GetComponent<PickupRespawn>();
         shooting = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerShooting>();
         player = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<StageOnePlayerController>();
     }
 
     void RespawnPickup()
     {
-        re.Respawn(gameObject);
+        respawn.Respawn(gameObject);
     }
 
 

@@ -4,18 +4,18 @@ public class StageTwoColliders : MonoBehaviour
 {
     public StageTwoPlayerShooting shooting;
     public StageTwoPlayerController player;
-    public PickupRespawn re;
+    public PickupRespawn respawn;
 
     void Awake()
     {
-        re = GameObject.Find("StageTwoSpawningSystem").GetComponent<PickupRespawn>();
+        respawn = GameObject.Find("StageTwoSpawningSystem").GetComponent<PickupRespawn>();
         shooting = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<StageTwoPlayerShooting>();
         player = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<StageTwoPlayerController>();
     }
 
     void RespawnPickup()
     {
-        re.Respawn(gameObject);
+        respawn.Respawn(gameObject);
     }
 
     void OnTriggerEnter(Collider entity)
