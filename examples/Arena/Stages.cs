@@ -12,9 +12,9 @@ public static class Stages
 {
     public static readonly string[] names = { "arena", "stage-one", "stage-two" };
 
-    const int EntityLayer = 8;
+    public const int EntityLayer = 8;
     static readonly string[] tracks = { "PressStart", "Kevin_MacLeod_Bach", "Reel_To_Reel-Punk_Rock_Opera" };
-    static readonly Vector3[] corners = { new Vector3(-20, 0, -20), new Vector3(20, 0, -20), new Vector3(-20, 0, 20), new Vector3(20, 0, 20) };
+    public static readonly Vector3[] corners = { new Vector3(-20, 0, -20), new Vector3(20, 0, -20), new Vector3(-20, 0, 20), new Vector3(20, 0, 20) };
 
     static GameObject Make(string name, Transform parent, Vector3 position, string tag, params Type[] components)
     {
@@ -74,7 +74,7 @@ public static class Stages
         return asset;
     }
 
-    static GameObject MusicManagerV2()
+    static GameObject MusicPrefab()
     {
         GameObject music = Make("MusicManager", null, Vector3.zero, "MusicManager", typeof(MusicManagerV2));
         foreach (string track in tracks)
@@ -131,7 +131,7 @@ public static class Stages
         Label("Armour", "Armour", stats.transform);
         Asset("Player/Ammo", Label("Ammo", "AmmoCount", null));
         Asset("Player/Reticule", Make("Reticule", null, Vector3.zero, "Untagged", typeof(RectTransform), typeof(Image)));
-        Asset("ArenaElements/MusicManager", MusicManagerV2());
+        Asset("ArenaElements/MusicManager", MusicPrefab());
         GameObject beat = Beat("Beat", "MusicOneBeat", typeof(MusicOneBeatScript));
         Beat("SongThreeBeat", "MusicThreeBeat", typeof(MusicThreeBeatScript));
 

@@ -19,7 +19,7 @@ public class BotTests
         Play.Player.transform.position = Vector3.zero;
         bot.transform.position = new Vector3(0, 0, 10);
         // An entity farther off, and last among those the bot sees.
-        Object.Instantiate(new GameObject("Far", typeof(CapsuleCollider)) { layer = 8 }, new Vector3(0, 0, 40), Quaternion.identity);
+        Object.Instantiate(new GameObject("Far", typeof(CapsuleCollider)) { layer = Stages.EntityLayer }, new Vector3(0, 0, 40), Quaternion.identity);
         Play.Frames(60);
         Assert.True(player.playerCurrentHealth < 100);
         Assert.InRange(bot.transform.position.z, 5f, 7f);

@@ -9,8 +9,6 @@ using Xunit;
 // Loads a stage as the example does and plays frames of held input.
 static class Play
 {
-    public static readonly Vector3[] corners = { new Vector3(-20, 0, -20), new Vector3(20, 0, -20), new Vector3(-20, 0, 20), new Vector3(20, 0, 20) };
-
     // Past the start, where each health stat begins at 0 and the player and bots go through one death and respawn;
     // keeps the first of the bots spawned in the first frame, so that the others do not shoot the player.
     public static void Load(string stage, int bots = 0, int frames = 125)
@@ -43,5 +41,5 @@ static class Play
         Assert.True((expected - actual).magnitude < tolerance, $"expected {expected}, was {actual}");
 
     // Within one frame of an agent's step.
-    public static bool AtCorner(GameObject entity) => corners.Any(c => (c - entity.transform.position).magnitude < 0.1f);
+    public static bool AtCorner(GameObject entity) => Stages.corners.Any(c => (c - entity.transform.position).magnitude < 0.1f);
 }
